@@ -322,11 +322,21 @@ public partial class mainbar_ui : MonoBehaviour
     }
 
     /// <summary>
-    /// Only records the current plane as selected. No money is deducted here, so any charge has to
-    /// be made before this is called.
+    /// Buys the plane shown when it is not owned yet, charging its price; short of money it plays
+    /// no_sound and changes nothing. An owned plane is only recorded as selected.
     /// </summary>
     public void ui_buy()
     {
+        if (!plane_owned())
+        {
+            if (PlayerPrefs.GetInt("money") < plane_price_all[plane_id])
+            {
+                AudioSource.PlayClipAtPoint(no_sound, Vector3.zero);
+                return;
+            }
+            PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") - plane_price_all[plane_id]);
+            PlayerPrefs.SetInt("plane_buy" + plane_id, 1);
+        }
         PlayerPrefs.SetInt("plane_id", plane_id);
         money_uilabel.text = PlayerPrefs.GetInt("money").ToString();
         AudioSource.PlayClipAtPoint(buy_sound, Vector3.zero);
@@ -534,6 +544,49 @@ public partial class mainbar_ui : MonoBehaviour
     public void Main() { }
 
 
+
+
+    public void VideoCallback_2000()
+    {
+        PlayerPrefs.SetInt("money", PlayerPrefs.GetInt("money") + 2000);
+        money_uilabel.text = PlayerPrefs.GetInt("money").ToString();
+    }
+
+
+    /// <summary>
+    /// Plane 0 is owned from the start; ui_buy records every other plane bought.
+    /// </summary>
+    public bool plane_owned()
+    {
+        return plane_id == 0 || PlayerPrefs.GetInt("plane_buy" + plane_id) == 1;
+    }
+
+
+    /// <summary>
+    /// Shows the plane at plane_id: its name and price, whether it is owned, the weapons it lacks,
+    /// and its stats as the upgrade bar shows them.
+    /// </summary>
+    public void refresh_plane()
+    {
+        plane_sys = born_enemy.player_all[plane_id].GetComponent("plane_sys") as plane_sys;
+        plane_name_uilabel.text = plane_name_all[plane_id];
+        plane_price_uilabel.text = plane_price_all[plane_id].ToString();
+        plane_lock.SetActive(!plane_owned());
+        plane_buy.SetActive(!plane_owned());
+        button_mission.SetActive(plane_owned());
+        upgrade_button.SetActive(plane_owned());
+        shootgun_no.SetActive(!plane_sys.shootgun_sys);
+        sniper_no.SetActive(!plane_sys.sniper_sys);
+        missile_no.SetActive(!plane_sys.missile_con);
+        refresh_upgrade_bar();
+        machinrgun_uilabel.text = up_mg_uilabel.text;
+        shootgun_uilabel.text = up_sg_uilabel.text;
+        sniper_uilabel.text = up_sn_uilabel.text;
+        armor_uilabel.text = up_armor_uilabel.text;
+        speed_uilabel.text = up_speed_uilabel.text;
+        energy_uilabel.text = up_energy_uilabel.text;
+        missile_uilabel.text = up_missile_uilabel.text;
+    }
 
 
     public void VideoCallback_Plane()
