@@ -571,10 +571,11 @@ public partial class mainbar_ui : MonoBehaviour
         plane_sys = born_enemy.player_all[plane_id].GetComponent("plane_sys") as plane_sys;
         plane_name_uilabel.text = plane_name_all[plane_id];
         plane_price_uilabel.text = plane_price_all[plane_id].ToString();
-        plane_lock.SetActive(!plane_owned());
-        plane_buy.SetActive(!plane_owned());
-        button_mission.SetActive(plane_owned());
-        upgrade_button.SetActive(plane_owned());
+        bool owned = plane_owned();
+        plane_lock.SetActive(!owned);
+        plane_buy.SetActive(!owned);
+        button_mission.SetActive(owned);
+        upgrade_button.SetActive(owned);
         shootgun_no.SetActive(!plane_sys.shootgun_sys);
         sniper_no.SetActive(!plane_sys.sniper_sys);
         missile_no.SetActive(!plane_sys.missile_con);
