@@ -82,7 +82,7 @@ public partial class mainbar_ui : MonoBehaviour
     /// Called by Unity as a coroutine. A plane id handed over by the loading scene takes precedence
     /// over the saved one, except for id 0, which always falls back to the "plane_id" pref.
     /// </summary>
-    public new IEnumerator Start()
+    public IEnumerator Start()
     {
         if (loading.plane_id != 0) plane_id = loading.plane_id; else plane_id = PlayerPrefs.GetInt("plane_id");
         mainbar.SetActive(false);

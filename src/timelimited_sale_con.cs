@@ -26,7 +26,7 @@ public class timelimited_sale_con : MonoBehaviour
     }
 
 
-    public new void Start()
+    public void Start()
     {
         if ((PlayerPrefs.GetString("start_time")).Length < 1) PlayerPrefs.SetString("start_time", System.DateTime.Now.ToString());
         print(PlayerPrefs.GetString("start_time"));
@@ -128,5 +128,5 @@ public class timelimited_sale_con : MonoBehaviour
     /// <summary>
     /// Ticks once per second to refresh the countdown and the button visibility.
     /// </summary>
-    public new void Main() { InvokeRepeating("tl_refresh_time", 0.05f, 1); }
+    public void Main() { InvokeRepeating("tl_refresh_time", 0.05f, 1); }
 }
