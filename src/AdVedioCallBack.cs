@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 // The pending rewarded-video request, and the reward to give once the ad SDK reports the video
 // watched to the end.
