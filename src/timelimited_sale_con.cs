@@ -15,13 +15,7 @@ public class timelimited_sale_con : MonoBehaviour
     public int hour_c;
     public int minute_c;
     public int sec_c;
-    public int time_scale;
-
-
-    public timelimited_sale_con()
-    {
-        time_scale = 3600;
-    }
+    public int time_scale = 3600;
 
 
     public void Start()
@@ -35,26 +29,23 @@ public class timelimited_sale_con : MonoBehaviour
 
     public void tl_refresh_time()
     {
-        System.TimeSpan cash = new TimeSpan();
         // The sale runs for 48*time_scale seconds after start_time. With time_scale=3600 that is
         // 48 hours. The "now" value goes through ToString and Parse so it has the same
         // second-level precision as the stored string.
-        cash = (System.DateTime.Parse(PlayerPrefs.GetString("start_time"))).AddSeconds(48 * time_scale) - (System.DateTime.Parse(System.DateTime.Now.ToString()));
-        int temp = 0;
-        temp = (int)(cash.TotalSeconds);
+        System.TimeSpan remaining = (System.DateTime.Parse(PlayerPrefs.GetString("start_time"))).AddSeconds(48 * time_scale) - (System.DateTime.Parse(System.DateTime.Now.ToString()));
+        int seconds_left = (int)(remaining.TotalSeconds);
         // When the sale has expired, the last countdown values are kept rather than being reset to
         // zero.
-        if (temp > 0)
+        if (seconds_left > 0)
         {
-            hour_c = temp / 3600;
-            minute_c = (temp - hour_c * 3600) / 60;
-            sec_c = temp - hour_c * 3600 - minute_c * 60;
+            hour_c = seconds_left / 3600;
+            minute_c = (seconds_left - hour_c * 3600) / 60;
+            sec_c = seconds_left - hour_c * 3600 - minute_c * 60;
         }
 
-        String temps = null;
-        temps = hour_c.ToString() + ":" + minute_c.ToString() + ":" + sec_c.ToString();
-        button_time_label.text = temps;
-        bar_time_label.text = "结束于: " + temps;
+        String countdown = hour_c.ToString() + ":" + minute_c.ToString() + ":" + sec_c.ToString();
+        button_time_label.text = countdown;
+        bar_time_label.text = "结束于: " + countdown;
 
         tl_refresh_enter_button();
     }
@@ -70,15 +61,11 @@ public class timelimited_sale_con : MonoBehaviour
 
     public void tl_refresh_enter_button()
     {
-        System.TimeSpan cash;
-        cash = new TimeSpan();
-        cash = (System.DateTime.Parse(PlayerPrefs.GetString("start_time"))) - (System.DateTime.Parse(System.DateTime.Now.ToString()));
-        int temp;
-        temp = 0;
-        temp = (int)(cash.TotalSeconds);
-        // temp is start_time minus now, so the sale is live from start_time until 48 units after
-        // it. If all three packs are sold, the next sale is scheduled 24 units in the future.
-        if (temp <= 0 && temp > -48 * time_scale)
+        System.TimeSpan until_start = (System.DateTime.Parse(PlayerPrefs.GetString("start_time"))) - (System.DateTime.Parse(System.DateTime.Now.ToString()));
+        int seconds_to_start = (int)(until_start.TotalSeconds);
+        // seconds_to_start is start_time minus now, so the sale is live from start_time until 48
+        // units after it. If all three packs are sold, the next sale is scheduled 24 units ahead.
+        if (seconds_to_start <= 0 && seconds_to_start > -48 * time_scale)
         {
             time_limited_button.SetActive(true);
             if (tl_check_soldout())
@@ -96,7 +83,7 @@ public class timelimited_sale_con : MonoBehaviour
 
             // Values outside the expected range (more than 72 units in the past or more than 24 in
             // the future) restart the cycle 10 seconds from now and re-offer every pack.
-            if (temp < -72 * time_scale || temp > 24 * time_scale)
+            if (seconds_to_start < -72 * time_scale || seconds_to_start > 24 * time_scale)
             {
                 PlayerPrefs.SetString("start_time", System.DateTime.Now.AddSeconds(10).ToString());
                 start_time = PlayerPrefs.GetString("start_time");
@@ -117,10 +104,7 @@ public class timelimited_sale_con : MonoBehaviour
 
     public bool tl_check_soldout()
     {
-        bool soldout;
-        soldout = false;
-        if (PlayerPrefs.GetInt("ac_time_1999") != 0 && PlayerPrefs.GetInt("ac_time_999") != 0 && PlayerPrefs.GetInt("ac_time_499") != 0) soldout = true;
-        return soldout;
+        return PlayerPrefs.GetInt("ac_time_1999") != 0 && PlayerPrefs.GetInt("ac_time_999") != 0 && PlayerPrefs.GetInt("ac_time_499") != 0;
     }
 
     /// <summary>
