@@ -237,9 +237,8 @@ public partial class mainbar_ui : MonoBehaviour
             else
                 stage_lock[i].SetActive(true);
 
-            int temp;
-            temp = Mathf.Clamp(PlayerPrefs.GetInt("mission") - i * 12, 0, 12);
-            stage_complete_uilabel[i].text = temp.ToString() + " / 12";
+            int completed = Mathf.Clamp(PlayerPrefs.GetInt("mission") - i * 12, 0, 12);
+            stage_complete_uilabel[i].text = completed.ToString() + " / 12";
         }
     }
 
@@ -355,8 +354,7 @@ public partial class mainbar_ui : MonoBehaviour
     /// </summary>
     public void refresh_upgrade_bar()
     {
-        String temp = null;
-        temp = "mg";
+        String temp = "mg";
         up_mg_uilabel.text = ((plane_sys.machinegun_damage * (1 + 0.025f * PlayerPrefs.GetInt("lv" + plane_id.ToString() + temp))).ToString("f1")) + " * " + (plane_sys.machinegun_sys.weapon_fire.Length).ToString();
         up_mg_lv_uilabel.text = "等级." + PlayerPrefs.GetInt("lv" + plane_id.ToString() + temp).ToString();
         up_mg_price_uilabel.text = (plane_price_all[plane_id] * 0.075f * (PlayerPrefs.GetInt("lv" + plane_id.ToString() + temp) + 1)).ToString("f0");
@@ -371,12 +369,11 @@ public partial class mainbar_ui : MonoBehaviour
         up_sn_lv_uilabel.text = "等级." + PlayerPrefs.GetInt("lv" + plane_id.ToString() + temp).ToString();
         up_sn_price_uilabel.text = (plane_price_all[plane_id] * 0.075f * (PlayerPrefs.GetInt("lv" + plane_id.ToString() + temp) + 1)).ToString("f0");
 
-        plane_info tempinfo = null;
         // Armour is read from the plane_info component on the same GameObject as plane_sys. That
         // component must be present.
-        tempinfo = plane_sys.gameObject.GetComponent("plane_info") as plane_info;
+        plane_info info = plane_sys.gameObject.GetComponent("plane_info") as plane_info;
         temp = "armor";
-        up_armor_uilabel.text = (tempinfo.max_hp * (1 + 0.025f * PlayerPrefs.GetInt("lv" + plane_id.ToString() + temp))).ToString("f0");
+        up_armor_uilabel.text = (info.max_hp * (1 + 0.025f * PlayerPrefs.GetInt("lv" + plane_id.ToString() + temp))).ToString("f0");
         up_armor_lv_uilabel.text = "等级." + PlayerPrefs.GetInt("lv" + plane_id.ToString() + temp).ToString();
         up_armor_price_uilabel.text = (plane_price_all[plane_id] * 0.075f * (PlayerPrefs.GetInt("lv" + plane_id.ToString() + temp) + 1)).ToString("f0");
 
@@ -504,7 +501,6 @@ public partial class mainbar_ui : MonoBehaviour
     /// </summary>
     public void ui_upgrade(int id)
     {
-        int price = 0;
         String temp = null;
         if (id == 0)
             temp = "mg";
@@ -521,7 +517,7 @@ public partial class mainbar_ui : MonoBehaviour
         else if (id == 6)
             temp = "missile";
 
-        price = (int)(plane_price_all[plane_id] * 0.075f * (PlayerPrefs.GetInt("lv" + plane_id.ToString() + temp) + 1));
+        int price = (int)(plane_price_all[plane_id] * 0.075f * (PlayerPrefs.GetInt("lv" + plane_id.ToString() + temp) + 1));
 
         if (PlayerPrefs.GetInt("money") >= price)
         {
